@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace LightSettings 
+{
+    /// <summary>
+    /// A concrete, non-generic type so the event can be serialized and edited in the Inspector.
+    /// </summary>
+    public class LightEvent : UnityEvent<Light2D> {}
+}

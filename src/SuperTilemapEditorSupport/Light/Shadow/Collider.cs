@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace SuperTilemapEditorSupport.Light.Shadow
+{
+    using FunkyCode;
+    using FunkyCode.Utilities;
+
+    public class Collider
+    {
+        public static void Draw( Light2D light, LightTilemapCollider2D id )
+        {
+            
+        }
+    }
+}
