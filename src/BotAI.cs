@@ -42,6 +42,7 @@ public class BotAI : MonoBehaviour
         // the idle end state.
         enemy = FindObjectOfType<Enemy>();
         players = FindObjectsOfType<PlayerController>();
+        scriptNoteSystem = FindObjectOfType<NoteSystem>();
         aipath = GetComponent<AIPath>();
         aidestination = GetComponent<AIDestinationSetter>();
     }

@@ -4,6 +4,11 @@ public class Campfire : MonoBehaviour
 {
     Animator anim;
 
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
     /// <summary>
     /// Retagging as "Fire" lets other code find this object by tag.
     /// </summary>
@@ -14,7 +19,6 @@ public class Campfire : MonoBehaviour
 
     public void Fire()
     {
-        // anim is never assigned in this class, so it must be set before this call.
         anim.SetBool("On", true);
     }
 }

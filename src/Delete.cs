@@ -31,6 +31,11 @@ public class Delete : MonoBehaviour
 
     GameObject objectpaper;
 
+    void Start()
+    {
+        view = GetComponent<PhotonView>();
+    }
+
     void Update()
     {
         // Each item can be picked up only while the other is 0, so a player never carries both at

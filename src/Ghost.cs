@@ -4,7 +4,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class Ghost : MonoBehaviour
+public class Ghost : MonoBehaviour, IPunObservable
 {
     //Joystick
     public GameObject joystickVisible;
@@ -195,10 +195,6 @@ public class Ghost : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Ghost does not implement IPunObservable or register itself, so this runs only if the
-    /// PhotonView observes it some other way.
-    /// </summary>
     public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         if (stream.IsWriting)

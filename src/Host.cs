@@ -10,7 +10,7 @@ using Lean.Localization;
 /// Lobby screen where the master client picks monster mode, map and game mode, then moves the whole
 /// room into the chosen map scene.
 /// </summary>
-public class Host : MonoBehaviour
+public class Host : MonoBehaviourPunCallbacks
 {
     public Animator fadeAnimation;
     private int fade;
@@ -192,14 +192,13 @@ public class Host : MonoBehaviour
         }
     }
     /// <summary>
-    /// Cycles 0..2, so slide1 value 3 (Field) is only reached from a saved MapSlide, not from the
-    /// arrows.
+    /// Cycles 0..3 through Tutorial, Forest, Hospital and Field.
     /// </summary>
     public void Left1()
     {
         if (slide1 == 0)
         {
-            slide1 = 2;
+            slide1 = 3;
         }
         else
         {
@@ -208,7 +207,7 @@ public class Host : MonoBehaviour
     }
     public void Right1()
     {
-        if (slide1 == 2)
+        if (slide1 == 3)
         {
             slide1 = 0;
         }
@@ -245,7 +244,7 @@ public class Host : MonoBehaviour
     /// <summary>
     /// Once the master client changes, the room is closed and this client leaves.
     /// </summary>
-    void OnMasterClientSwitched()
+    public override void OnMasterClientSwitched(Player newMasterClient)
     {
         PhotonNetwork.CurrentRoom.IsOpen = false;
         PhotonNetwork.LeaveRoom();

@@ -14,8 +14,8 @@ public class SoulsBalance : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // "#,#" groups thousands and commas become spaces: 12345 shows "12 345 Souls", but 0 shows
-        // " Souls".
-        currency.text = PlayerPrefs.GetInt("soul").ToString("#,#").Replace(',', ' ') + " Souls";
+        // "#,0" groups thousands and commas become spaces: 12345 shows "12 345 Souls", and 0 shows
+        // "0 Souls".
+        currency.text = PlayerPrefs.GetInt("soul").ToString("#,0").Replace(',', ' ') + " Souls";
     }
 }
