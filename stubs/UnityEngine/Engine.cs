@@ -126,9 +126,11 @@ namespace UnityEngine
         {
             var method = FindMethod(target.GetType(), name, args.Length) ?? (args.Length > 0 ? FindMethod(target.GetType(), name, 0) : null);
             if (method == null) return false;
+            var parameters = method.GetParameters();
             try
             {
-                method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
+                method.Invoke(target, parameters.Length == 0 ? null
+                    : args.Select((a, i) => a is IConvertible && parameters[i].ParameterType.IsPrimitive ? Convert.ChangeType(a, parameters[i].ParameterType) : a).ToArray());
             }
             catch (TargetInvocationException e)
             {
