@@ -281,8 +281,9 @@ namespace Photon.Pun
 
         static void Vacate()
         {
-            PhotonServer.Remove(CurrentRoom, LocalPlayer);
+            var room = CurrentRoom;
             CurrentRoom = null;
+            PhotonServer.Remove(room, LocalPlayer);
         }
 
         public static void LoadLevel(string levelName) { UnityEngine.SceneManagement.SceneManager.LoadScene(levelName); }

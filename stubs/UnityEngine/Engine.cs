@@ -229,7 +229,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
                     bool serialized = t.Assembly == engineAssembly || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
                     if (serialized) f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
