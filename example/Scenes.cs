@@ -27,7 +27,7 @@ public static class Scenes
         foreach (var p in Prefabs) pool.ResourceCache[p.Key] = p.Value;
 
         Engine.RegisterScene("Home", Home);
-        Engine.RegisterScene("Loading", () => { Add<ConnectToServer>("ConnectToServer"); Add<Offline>("Offline"); LoadingAnimation(); });
+        Engine.RegisterScene("Loading", () => { Add<ConnectToServer>("ConnectToServer"); Add<Offline>("Offline"); });
         Engine.RegisterScene("MultiplayerMenu", MultiplayerMenu);
         Engine.RegisterScene("Lobby", Lobby);
         Engine.RegisterScene("Tutorial", () => Map(null));
@@ -92,13 +92,16 @@ public static class Scenes
         title.AddComponent<Text>().text = "Multiplayer";
         Wire(title.AddComponent<TextButtonTransition>());
         Add<IgnoreUiRaycastWhenInactive>("RaycastFilter");
+        Splash();
     }
 
-    static void LoadingAnimation()
+    static void Splash()
     {
-        var animation = new GameObject("LoadingAnimation");
-        animation.AddComponent<Image>();
-        animation.AddComponent<ImageAnimation>().sprites = new[] { Blank("Loading1"), Blank("Loading2"), Blank("Loading3") };
+        var logo = new GameObject("Logo");
+        logo.AddComponent<Image>();
+        logo.AddComponent<ImageAnimation>().sprites = new[] { Blank("Logo1"), Blank("Logo2"), Blank("Logo3") };
+        Add<SetActuveFakseTimer>("Tip").timerDeleteMax = 3;
+        Add<OnStartDelete>("Placeholder");
     }
 
     static void MultiplayerMenu()
@@ -390,7 +393,7 @@ public static class Scenes
 
     /// <summary>
     /// Fills the unset references that a component reads, as a scene would: a child named after the field
-    /// (GameObjects start hidden), the object's own PhotonView, a blank sprite or a silent clip.
+    /// (GameObjects start hidden; sources get a silent clip), the object's own PhotonView, a blank sprite or a silent clip.
     /// </summary>
     static T Wire<T>(T component) where T : Component
     {
@@ -413,6 +416,7 @@ public static class Scenes
                 }
                 else if (fieldType == typeof(Transform)) value = Child(component.gameObject, field.Name).transform;
                 else if (typeof(Component).IsAssignableFrom(fieldType)) value = Child(component.gameObject, field.Name).AddComponent(fieldType);
+                if (value is AudioSource source) source.clip = new AudioClip(field.Name);
                 else if (fieldType == typeof(Sprite)) value = Blank(field.Name);
                 else if (fieldType == typeof(AudioClip)) value = new AudioClip(field.Name);
                 if (value != null) field.SetValue(component, value);
