@@ -72,6 +72,7 @@ public class RoundTests : Game
         Assert.InRange(player.transform.position.x, 2.5f, 3.5f);
         Assert.False(player.GetComponent<SpriteRenderer>().flipX);
         Assert.True(player.joystickVisible.activeSelf);
+        Assert.Equal(30, Application.targetFrameRate);
         Run("release");
         Wait(0.2f);
         Assert.True(player.GetComponent<SpriteRenderer>().flipX);
@@ -219,6 +220,10 @@ public class RoundTests : Game
         var ghost = PhotonNetwork.Instantiate("Ghost", Vector3.zero, Quaternion.identity).GetComponent<Ghost>();
         Run("key W 1");
         Assert.InRange(ghost.transform.position.y, 3.5f, 4.5f);
+        Run("key A");
+        var sent = new PhotonStream(true, null);
+        foreach (IPunObservable o in ghost.GetComponent<PhotonView>().ObservedComponents) o.OnPhotonSerializeView(sent, new PhotonMessageInfo());
+        Assert.Equal(new object[] { true }, sent.ToArray());
     }
 
     [Fact]
@@ -228,6 +233,7 @@ public class RoundTests : Game
         Wait(0.2f);
         var papers = Named("Paper(Clone)").Concat(Named("PaperNoReading(Clone)")).Select(p => (Vector2)p.transform.position).ToList();
         Assert.Equal(8, papers.Distinct().Count());
+        Assert.All(Object.FindObjectsOfType<PhotonView>().Where(v => v.name.StartsWith("Paper")), v => Assert.True(v.IsMine));
         var notes = Find<NoteSystem>();
         Assert.Equal("0/8", notes.noteDisplay.text);
         notes.TakeNote();
