@@ -12,11 +12,7 @@ namespace PlayFab.ClientModels
         public bool? CreateAccount;
     }
 
-    public class LoginResult
-    {
-        public string PlayFabId;
-        public bool NewlyCreated;
-    }
+    public class LoginResult { }
 
     public class UpdateUserTitleDisplayNameRequest
     {
@@ -73,7 +69,6 @@ namespace PlayFab
     {
         class Account
         {
-            public string Id;
             public string DisplayName;
             public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
         }
@@ -96,7 +91,6 @@ namespace PlayFab
                 errorCallback?.Invoke(new PlayFabError { ErrorMessage = "Invalid input parameters: CustomId is required" });
                 return;
             }
-            bool created = false;
             if (!accounts.TryGetValue(request.CustomId, out var account))
             {
                 if (request.CreateAccount != true)
@@ -104,11 +98,10 @@ namespace PlayFab
                     errorCallback?.Invoke(new PlayFabError { ErrorMessage = "User not found: no account for CustomId " + request.CustomId });
                     return;
                 }
-                account = accounts[request.CustomId] = new Account { Id = "PF" + (accounts.Count + 1).ToString("X8") };
-                created = true;
+                account = accounts[request.CustomId] = new Account();
             }
             current = account;
-            resultCallback?.Invoke(new LoginResult { PlayFabId = account.Id, NewlyCreated = created });
+            resultCallback?.Invoke(new LoginResult());
         }
 
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback,

@@ -36,7 +36,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return Alive(o); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
 
@@ -68,7 +67,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool asset)
@@ -183,7 +181,7 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -194,8 +192,6 @@ namespace UnityEngine
             newParent?.children.Add(this);
             if (worldPositionStays) position = world;
         }
-
-        public int childCount { get { return children.Count; } }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 

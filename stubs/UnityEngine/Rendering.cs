@@ -50,12 +50,7 @@ namespace UnityEngine
 
     public class LineRenderer : Component
     {
-        Vector3[] positions = new Vector3[2];
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, value); }
-        }
+        readonly Vector3[] positions = new Vector3[2];
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
         public Vector3 GetPosition(int index) { return positions[index]; }
     }
