@@ -25,7 +25,11 @@ public static class Program
         {
             if (line.Trim().Length == 0) continue;
             Console.WriteLine("> " + line);
-            Run(line);
+            try { Run(line); }
+            catch (Exception e) when (e is IndexOutOfRangeException || e is ArgumentException || e is FormatException)
+            {
+                Console.WriteLine("bad command: " + line);
+            }
         }
     }
 

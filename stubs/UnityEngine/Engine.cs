@@ -136,6 +136,10 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
             }
+            catch (ArgumentException)
+            {
+                Debug.LogError(target.GetType().Name + "." + name + " does not take that argument");
+            }
             return true;
         }
 
