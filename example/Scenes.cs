@@ -143,7 +143,7 @@ public static class Scenes
         notes.campfire = campfire;
         notes.NoCampfire = campfire == null;
         Wire(notes);
-        notes.retry.AddComponent<LeaderboardUI>();
+        Child(notes.retry, "Leaderboard").AddComponent<LeaderboardUI>();
         Wire(Add<GameStats>("GameStats"));
         return notes;
     }
