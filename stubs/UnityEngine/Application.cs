@@ -120,6 +120,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         static string file;
+        static bool changed;
 
         /// <summary>Host: saved values live in this file and are read back from it now.</summary>
         public static void UseFile(string path)
@@ -140,21 +141,29 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
+        public static void DeleteKey(string key) { changed |= values.Remove(key); }
+        public static void DeleteAll() { values.Clear(); changed = true; }
 
+        static void Set(string key, object value)
+        {
+            changed |= !values.TryGetValue(key, out var old) || !old.Equals(value);
+            values[key] = value;
+        }
+
+        // The game saves every frame; the file is written only when a value has changed.
         public static void Save()
         {
-            if (file == null) return;
+            if (file == null || !changed) return;
+            changed = false;
             File.WriteAllLines(file, values.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
                 + Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
 
-        internal static void Reset() { values.Clear(); file = null; }
+        internal static void Reset() { values.Clear(); file = null; changed = false; }
     }
 
     public struct Resolution
