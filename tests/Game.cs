@@ -42,6 +42,13 @@ public abstract class Game : IDisposable
         Wait(Program.Frame);
     }
 
+    /// <summary>Saves a name and opens the menu, whose start logs into PlayFab with it.</summary>
+    protected static void SignIn(string name)
+    {
+        PlayerPrefs.SetString("Name", name);
+        Open("MultiplayerMenu");
+    }
+
     /// <summary>Enters an offline room as its master, as the menus do, then opens the scene.</summary>
     protected static void InRoom(string scene, RuntimePlatform platform = RuntimePlatform.Android)
     {

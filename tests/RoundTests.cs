@@ -81,8 +81,7 @@ public class RoundTests : Game
     [Fact]
     public void RemoteCopiesLoseTheirBodyShowTheirOwnerAndTakeTheSentFacing()
     {
-        PlayerPrefs.SetString("Name", "Alice");
-        Open("MultiplayerMenu");
+        SignIn("Alice");
         InRoom("Forest");
         var local = LocalPlayer();
         var remote = Spawn("Abel", 5, "Bob").GetComponent<PlayerController>();
@@ -186,8 +185,7 @@ public class RoundTests : Game
     [Fact]
     public void TheMonsterHurtsKillsAndTheDeadPlayerBecomesAGhost()
     {
-        PlayerPrefs.SetString("Name", "Alice");
-        Open("MultiplayerMenu");
+        SignIn("Alice");
         InRoom("Forest");
         var player = LocalPlayer();
         var monster = Find<Enemy>();
@@ -416,8 +414,7 @@ public class RoundTests : Game
         PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = "Bob", CreateAccount = true }, null, null);
         PlayFabClientAPI.UpdateUserTitleDisplayName(new UpdateUserTitleDisplayNameRequest { DisplayName = "Bob" }, null, null);
         PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new System.Collections.Generic.List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Singleplayer Score Map Field", Value = 900 } } }, null, null);
-        PlayerPrefs.SetString("Name", "Alice");
-        Open("MultiplayerMenu");
+        SignIn("Alice");
         InRoom("Field");
         var account = Find<AccountManager>();
         account.sendLeaderboard(500);
@@ -432,8 +429,7 @@ public class RoundTests : Game
     [Fact]
     public void WithoutNetworkOrOnlineTheLeaderboardIsLeftAlone()
     {
-        PlayerPrefs.SetString("Name", "Alice");
-        Open("MultiplayerMenu");
+        SignIn("Alice");
         InRoom("Forest");
         Application.internetReachability = NetworkReachability.NotReachable;
         var account = Find<AccountManager>();
