@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Photon.Pun;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -19,7 +20,8 @@ public static class Program
         Application.quitting += () => quit = true;
         Scenes.Register();
         Engine.Start("Home");
-        Console.WriteLine("Platform " + Application.platform + ", scene Home. Commands: click, type, key, drag, release, wait, show, quit.");
+        Console.WriteLine("Platform " + Application.platform + ", scene Home. Commands: click, type, key, drag, release, wait, show, join, leave, drop, quit.");
+        Frames(Frame);
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
@@ -81,6 +83,25 @@ public static class Program
                 break;
             case "wait":
                 Frames(float.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
+            case "join":
+                // The other client's part: its player takes a seat, and its client spawns what it owns.
+                if (!PhotonNetwork.InRoom) throw new ArgumentException("not in a room");
+                var spawn = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (spawn.Length != 2 && spawn.Length != 5) throw new ArgumentException("join NAME [PREFAB X Y]");
+                var at = spawn.Length == 5 ? new Vector3(float.Parse(spawn[3], CultureInfo.InvariantCulture), float.Parse(spawn[4], CultureInfo.InvariantCulture), 0) : Vector3.zero;
+                var other = PhotonServer.Seated(words[1]) ?? PhotonServer.Seat(words[1]);
+                if (spawn.Length == 5) PhotonServer.Spawn(other, spawn[2], at);
+                Frames(Frame);
+                break;
+            case "leave":
+                PhotonServer.Unseat(PhotonServer.Seated(words[1]) ?? throw new ArgumentException("no such player"));
+                Frames(Frame);
+                break;
+            case "drop":
+                if (!PhotonNetwork.IsConnected || PhotonNetwork.OfflineMode) throw new ArgumentException("not connected to the server");
+                PhotonServer.Drop();
+                Frames(Frame);
                 break;
             case "show":
                 Console.WriteLine(Show());

@@ -148,8 +148,8 @@ public static class Scenes
         return notes;
     }
 
-    // A map: the player spawns at (0, 0) on a note point, the campfire is at (-3, 0), the lighter at (3, 0)
-    // and the monster comes from (12, 0).
+    // A map: the player spawns at (0, 0) on a note point, the campfire (the Hospital's drop zone) is at (-3, 0),
+    // the lighter at (3, 0) and the monster comes from (12, 0).
     static void Map(string marker)
     {
         bool hospital = marker == "MapHospital";
@@ -162,18 +162,17 @@ public static class Scenes
         spawner.lezatoAmount = 4;
         spawner.stenaAmount = 4;
 
-        GameObject campfire = null;
+        var campfire = new GameObject(hospital ? "DropZone" : "Campfire") { tag = "FireOff" };
+        campfire.transform.position = new Vector3(-3, 0, 0);
+        var box = campfire.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(2, 2);
         if (!hospital)
         {
-            campfire = new GameObject("Campfire") { tag = "FireOff" };
-            campfire.transform.position = new Vector3(-3, 0, 0);
             campfire.AddComponent<Animator>();
-            var box = campfire.AddComponent<BoxCollider2D>();
-            box.isTrigger = true;
-            box.size = new Vector2(2, 2);
             campfire.AddComponent<Campfire>();
         }
-        Notes(8, campfire).NoHospital = !hospital;
+        Notes(8, hospital ? null : campfire).NoHospital = !hospital;
         var lighter = new GameObject("Lighter") { tag = "Lighter" };
         lighter.transform.position = new Vector3(3, 0, 0);
         lighter.AddComponent<PhotonView>();

@@ -187,7 +187,7 @@ public class RoomTests : Game
     {
         Open("Loading");
         Wait(0.1f);
-        Find<Offline>().OnDisconnected(DisconnectCause.ServerTimeout);
+        Run("drop");
         Wait(0.1f);
         Assert.Equal("Home", Scene);
         Assert.Equal("Disconnected from the server for the reason: ServerTimeout", Find<GameManager>().reason.text);

@@ -277,6 +277,11 @@ public class RoundTests : Game
     public void InTheHospitalAllNotesEndTheRound()
     {
         InRoom("Hospital");
+        Wait(0.2f);
+        Run("key E");
+        Run("key A 1");
+        Run("key E");
+        Assert.Equal("1/8", Find<NoteSystem>().noteDisplay.text);
         Run("click NoteSystem MaxNote");
         Wait(0.1f);
         Assert.Equal("8/8", Find<NoteSystem>().noteDisplay.text);
@@ -342,6 +347,19 @@ public class RoundTests : Game
         Assert.True(monster.GetComponent<SpriteRenderer>().flipX);
         Assert.False(Find<NoteSystem>().retry.activeSelf);
         Wait(3.5f);
+        Assert.True(Find<NoteSystem>().retry.activeSelf);
+    }
+
+    [Fact]
+    public void ThePlayerMonstersRoundEndsWhenTheLastPlayerLeaves()
+    {
+        PlayerPrefs.SetInt("Enemy", 1);
+        InRoom("Forest");
+        Run("join Bob Abel 5 0");
+        Wait(4.5f);
+        Assert.False(Find<NoteSystem>().retry.activeSelf);
+        Run("leave Bob");
+        Wait(0.1f);
         Assert.True(Find<NoteSystem>().retry.activeSelf);
     }
 

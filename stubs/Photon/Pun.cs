@@ -80,6 +80,13 @@ namespace Photon.Pun
         }
 
         internal static int NewViewID() { return ++lastViewID; }
+
+        // What a player that leaves owns goes from this client, as in a room that cleans up on leave.
+        internal static void RemoveOwnedBy(Player owner)
+        {
+            foreach (var view in views.Values.Where(v => v && v.Owner == owner).ToList()) Destroy(view.gameObject);
+        }
+
         internal static void Reset() { views.Clear(); lastViewID = 0; }
 
         public static PhotonView Find(int viewID) { return views.TryGetValue(viewID, out var v) && v ? v : null; }
@@ -199,12 +206,14 @@ namespace Photon.Pun
             return true;
         }
 
-        public static void Disconnect()
+        public static void Disconnect() { Lose(DisconnectCause.DisconnectByClientLogic); }
+
+        internal static void Lose(DisconnectCause cause)
         {
             if (InRoom) Vacate();
             offline = false;
             IsConnected = false;
-            Later(t => t.OnDisconnected(DisconnectCause.DisconnectByClientLogic));
+            Later(t => t.OnDisconnected(cause));
         }
 
         static bool Ready(string operation)
@@ -320,7 +329,7 @@ namespace Photon.Pun
             return Spawn(prefabName, position, null);
         }
 
-        static GameObject Spawn(string prefabName, Vector3 position, Player owner)
+        internal static GameObject Spawn(string prefabName, Vector3 position, Player owner)
         {
             if (!InRoom)
             {
@@ -377,7 +386,7 @@ namespace Photon.Pun
 
     /// <summary>
     /// The in-process stand-in of the Photon server. The host and the tests may seat another
-    /// client's player in the current room and take it out again.
+    /// client's player in the current room, spawn its objects, take it out again and drop this client.
     /// </summary>
     public static class PhotonServer
     {
@@ -394,6 +403,21 @@ namespace Photon.Pun
             return player;
         }
 
+        /// <summary>Another client's player of that name in the current room, or null.</summary>
+        public static Player Seated(string nickName)
+        {
+            return PhotonNetwork.CurrentRoom?.players.FirstOrDefault(p => p != PhotonNetwork.LocalPlayer && p.NickName == nickName);
+        }
+
+        /// <summary>Instantiates a prefab as the player's own client would: the player owns its views.</summary>
+        public static GameObject Spawn(Player player, string prefabName, Vector3 position)
+        {
+            return PhotonNetwork.Spawn(prefabName, position, player);
+        }
+
+        /// <summary>Drops this client, as a timeout does.</summary>
+        public static void Drop() { PhotonNetwork.Lose(DisconnectCause.ServerTimeout); }
+
         public static void Unseat(Player player)
         {
             var room = rooms.Values.Concat(new[] { PhotonNetwork.CurrentRoom }).FirstOrDefault(r => r != null && r.players.Contains(player));
@@ -403,6 +427,7 @@ namespace Photon.Pun
         internal static void Remove(Room room, Player player)
         {
             room.players.Remove(player);
+            if (room == PhotonNetwork.CurrentRoom) PhotonView.RemoveOwnedBy(player);
             if (room.players.Count == 0) { rooms.Remove(room.Name); return; }
             if (room.master == player) SwitchMaster(room, room.players[0]);
         }
