@@ -34,10 +34,12 @@ public class BotAI : MonoBehaviour
 
     private void Start()
     {
+        // Dead runs on every client that sees the bot touched, so the animator is set first.
+        animator = GetComponent<Animator>();
+
         if (!PV.IsMine)
             return;
 
-        animator = GetComponent<Animator>();
         // Looks up the Enemy object once at spawn; whether one exists decides between chasing and
         // the idle end state.
         enemy = FindObjectOfType<Enemy>();

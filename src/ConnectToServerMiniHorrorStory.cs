@@ -40,7 +40,8 @@ public class ConnectToServerMiniHorrorStory : MonoBehaviourPunCallbacks
         roomOptions.MaxPlayers = 1;
         // Cached events of a player who leaves are removed from the room.
         roomOptions.CleanupCacheOnLeave = true;
-        PhotonNetwork.CreateRoom("hovno", roomOptions);
+        // No name: Photon gives the room a unique one, so players playing at once do not collide.
+        PhotonNetwork.CreateRoom(null, roomOptions);
     }
     public override void OnJoinedRoom()
     {

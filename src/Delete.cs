@@ -48,12 +48,10 @@ public class Delete : MonoBehaviour
 
             transform.GetComponent<paperDestroy>().callDestroyPaper(collisioninfo.gameObject);
 
-            // Kept so TakePaperRPC, run later on this client, knows which object to hide.
             objectpaper = collisioninfo.gameObject;
 
-            // Every client runs the RPC, but each resolves objectpaper from its own copy of this
-            // component.
-            view.RPC("TakePaperRPC", RpcTarget.All);
+            // The ViewID goes with the RPC, so every client knows which object to hide.
+            view.RPC("TakePaperRPC", RpcTarget.All, objectpaper.GetComponent<PhotonView>().ViewID);
         }
 
         if (lighterAmount == 1 && paperAmount == 0)
@@ -65,7 +63,7 @@ public class Delete : MonoBehaviour
 
             objectpaper = collisioninfo.gameObject;
 
-            view.RPC("TakePaperRPC", RpcTarget.All);
+            view.RPC("TakePaperRPC", RpcTarget.All, objectpaper.GetComponent<PhotonView>().ViewID);
         }
 
         if (paperAmount == 2)
@@ -108,7 +106,7 @@ public class Delete : MonoBehaviour
 
             objectpaper = collisioninfo.gameObject;
 
-            view.RPC("TakePaperRPC", RpcTarget.All);
+            view.RPC("TakePaperRPC", RpcTarget.All, objectpaper.GetComponent<PhotonView>().ViewID);
         }
 
         //============lighter============
@@ -120,7 +118,7 @@ public class Delete : MonoBehaviour
 
             objectpaper = collisioninfo.gameObject;
 
-            view.RPC("TakePaperRPC", RpcTarget.All);
+            view.RPC("TakePaperRPC", RpcTarget.All, objectpaper.GetComponent<PhotonView>().ViewID);
         }
     }
 
@@ -155,10 +153,12 @@ public class Delete : MonoBehaviour
     }
 
     [PunRPC]
-    public void TakePaperRPC()
+    public void TakePaperRPC(int viewID)
     {
-        // Looks the object up by its ViewID so the hide applies to the networked object.
-        PhotonView.Find(objectpaper.gameObject.transform.GetComponent<PhotonView>().ViewID).gameObject.SetActive(false);
+        // Looks the object up by its ViewID so the hide applies to the networked object; a copy
+        // that the master's destroy has already removed needs no hiding.
+        PhotonView paper = PhotonView.Find(viewID);
+        if (paper != null) paper.gameObject.SetActive(false);
     }
 
     void OnTriggerEnter2D(Collider2D collision)

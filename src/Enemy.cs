@@ -73,11 +73,14 @@ public class Enemy : MonoBehaviour
     SpriteRenderer spriteRenderer;
 
     /// <summary>
-    /// On a non-owner client the return leaves view, animator, aipath and others null. Update and
-    /// NoteSpeed must keep the same guard, or they would throw.
+    /// On a non-owner client the return leaves view, aipath and others null. Update and NoteSpeed
+    /// must keep the same guard, or they would throw. The animator is set first, because an avatar
+    /// touching the monster starts the kill animation on every client.
     /// </summary>
     void Start()
     {
+        animator = GetComponent<Animator>();
+
         if (PV.IsMine == false)
         {
             return;
@@ -86,8 +89,6 @@ public class Enemy : MonoBehaviour
         view = GetComponent<PhotonView>();
 
         spriteRenderer = GetComponent<SpriteRenderer>();
-
-        animator = GetComponent<Animator>();
 
         players = FindObjectsOfType<PlayerController>();
 

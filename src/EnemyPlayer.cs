@@ -143,8 +143,8 @@ public class EnemyPlayer : MonoBehaviour, IPunObservable
     {
         if (view.IsMine)
         {
-            //Movement
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            //Movement: keys wherever there is no joystick, phones and desktop alike
+            if (Application.platform != RuntimePlatform.WebGLPlayer)
             {
                 moveInput = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
                 movement.x = Input.GetAxisRaw("Horizontal");
@@ -171,7 +171,7 @@ public class EnemyPlayer : MonoBehaviour, IPunObservable
             }
 
             //Flip keyboard
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if (Application.platform != RuntimePlatform.WebGLPlayer)
             {
                 if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
                 {
@@ -186,7 +186,7 @@ public class EnemyPlayer : MonoBehaviour, IPunObservable
             //Flip mobile joystick
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                if(joystick.Horizontal <= 0.1f)
+                if(joystick.Horizontal <= -0.1f)
                 {
                     spriteRenderer.flipX = true;
                 }

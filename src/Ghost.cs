@@ -109,8 +109,8 @@ public class Ghost : MonoBehaviour, IPunObservable
     {
         if (view.IsMine)
         {
-            //Movement
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            //Movement: keys wherever there is no joystick, phones and desktop alike
+            if (Application.platform != RuntimePlatform.WebGLPlayer)
             {
                 moveInput = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
                 movement.x = Input.GetAxisRaw("Horizontal");
@@ -141,7 +141,7 @@ public class Ghost : MonoBehaviour, IPunObservable
             }
 
             //Flip keyboard
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if (Application.platform != RuntimePlatform.WebGLPlayer)
             {
                 if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
                 {
@@ -156,9 +156,9 @@ public class Ghost : MonoBehaviour, IPunObservable
             //Flip mobile joystick
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                // The joystick threshold is 0.2 here and 0.1 for the monster; at exactly the
-                // threshold the second check wins and the sprite faces right.
-                if (joystick.Horizontal <= 0.2f)
+                // The joystick threshold is 0.2 here and 0.1 for the monster; nearer the middle
+                // the sprite keeps its last facing.
+                if (joystick.Horizontal <= -0.2f)
                 {
                     spriteRenderer.flipX = true;
                 }

@@ -54,9 +54,14 @@ public class MainMenu : MonoBehaviourPunCallbacks
     }
     void login()
     {
-        // The player name itself is the PlayFab custom ID, so two players with the same name log
-        // into the same account, and a rename logs into a different one.
-        var request = new LoginWithCustomIDRequest { CustomId = PlayerPrefs.GetString("Name"), CreateAccount = true };
+        // A random ID made once on this device is the PlayFab custom ID and the name only the display
+        // name, so typing another player's name does not log into their account, and a rename keeps it.
+        if (!PlayerPrefs.HasKey("CustomId"))
+        {
+            PlayerPrefs.SetString("CustomId", System.Guid.NewGuid().ToString());
+            PlayerPrefs.Save();
+        }
+        var request = new LoginWithCustomIDRequest { CustomId = PlayerPrefs.GetString("CustomId"), CreateAccount = true };
         PlayFabClientAPI.LoginWithCustomID(request, onLoginSucces, onLoginError);
     }
     void onLoginSucces(LoginResult result)

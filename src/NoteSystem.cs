@@ -110,9 +110,9 @@ public class NoteSystem : MonoBehaviour
         {
             noteDisplay.text = note.ToString() + "/" + noteMax.ToString();
         }
-        // Ends on a lit campfire or when no players are left; win blocks the feedback above, but
-        // this block still runs each frame.
-        if (fire == 1 || playersAmount == 0)
+        // Ends on a lit campfire or when no players are left; win blocks the feedback above, and
+        // this block, so the end is sent once.
+        if ((fire == 1 || playersAmount == 0) && win == 0)
         {
             win++;
             stats.GameEnd();

@@ -197,7 +197,8 @@ public class PlayerController : MonoBehaviour, IPunObservable
         
         if (view.IsMine)
         {
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            // Keys move the player wherever there is no joystick, phones and desktop alike.
+            if (Application.platform != RuntimePlatform.WindowsEditor)
             {
             
               moveInput = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
@@ -270,7 +271,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 if (note8) note8.sprite = noteTransparent;
             }
 
-            if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+            if(Application.platform != RuntimePlatform.WindowsEditor)
             {
 
                 if (Input.GetKey(KeyCode.A) || Input.GetKey(KeyCode.LeftArrow))
@@ -287,10 +288,9 @@ public class PlayerController : MonoBehaviour, IPunObservable
             if(Application.platform == RuntimePlatform.WindowsEditor)
             {
 
-                // Both checks run on the same frame. At exactly 0.1 the second one wins, so the
-                // sprite faces right. Below 0.1, including when the stick is idle at 0, it faces
-                // left.
-                if(joystick.Horizontal <= 0.1f)
+                // The stick turns the sprite beyond 0.1 either way; nearer the middle, including
+                // when the stick is idle at 0, it keeps its last facing.
+                if(joystick.Horizontal <= -0.1f)
                 {
                     spriteRenderer.flipX = true;
                 }
@@ -736,8 +736,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // This velocity is applied on top of the MovePosition above, on platforms that use the
-            // axis input.
+            // This velocity is applied on top of the MovePosition above, on phones.
             rb.velocity = new Vector2(Input.GetAxis("Horizontal") * speed * Time.deltaTime, Input.GetAxis("Vertical") * speed * Time.deltaTime);
         }
 

@@ -1,6 +1,8 @@
 using System.Linq;
 using Photon.Pun;
 using Photon.Realtime;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
 
@@ -52,6 +54,18 @@ public class RoomTests : Game
         Assert.True(menu.nameInputSaved.activeSelf && !menu.nameInputGameObject.activeSelf);
         Run("click MainMenu SwitchName");
         Assert.True(menu.nameInputGameObject.activeSelf && menu.nameInput.isFocused);
+
+        // Another device that types the same name gets an account of its own.
+        void Post(int value) { PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new System.Collections.Generic.List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Score", Value = value } } }, null, null); }
+        Post(500);
+        PlayerPrefs.DeleteAll();
+        Open("MultiplayerMenu");
+        Run("type nameInput Alice");
+        Run("click MainMenu ChangeName");
+        Post(100);
+        int[] scores = null;
+        PlayFabClientAPI.GetLeaderboard(new GetLeaderboardRequest { StatisticName = "Score", StartPosition = 1 }, r => scores = r.Leaderboard.Select(e => e.StatValue).ToArray(), null);
+        Assert.Equal(new[] { 500, 100 }, scores);
     }
 
     [Theory]
@@ -224,6 +238,17 @@ public class RoomTests : Game
         Run("click LeaveTheGameMiniHorrorStory LeaveToMenu");
         Wait(0.1f);
         Assert.Equal("Home", Scene);
+
+        // Online, a story still played by another player does not stop the next one.
+        PlayerPrefs.SetInt("Offline", 0);
+        Run("click GameManager MiniHorrorPlay");
+        Wait(0.2f);
+        PhotonServer.Seat("Bob");
+        Run("click LeaveTheGameMiniHorrorStory LeaveToMenu");
+        Wait(0.1f);
+        Run("click GameManager MiniHorrorPlay");
+        Wait(0.2f);
+        Assert.Equal("MiniHorror", Scene);
     }
 
     [Fact]

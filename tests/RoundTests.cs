@@ -47,10 +47,12 @@ public class RoundTests : Game
         Assert.Empty(Named("Tree(Clone)").Concat(Named("Rock(Clone)")));
     }
 
-    [Fact]
-    public void KeysMoveAndTurnThePlayerOnPhones()
+    [Theory]
+    [InlineData(RuntimePlatform.Android)]
+    [InlineData(RuntimePlatform.WindowsPlayer)]
+    public void KeysMoveAndTurnThePlayerOnPhonesAndDesktop(RuntimePlatform platform)
     {
-        InRoom("Forest");
+        InRoom("Forest", platform);
         var player = LocalPlayer();
         var look = player.GetComponent<SpriteRenderer>();
         Run("key A 0.2");
@@ -75,7 +77,7 @@ public class RoundTests : Game
         Assert.Equal(30, Application.targetFrameRate);
         Run("release");
         Wait(0.2f);
-        Assert.True(player.GetComponent<SpriteRenderer>().flipX);
+        Assert.False(player.GetComponent<SpriteRenderer>().flipX);
     }
 
     [Fact]
@@ -110,6 +112,9 @@ public class RoundTests : Game
         Assert.Equal(1, player.notes.Count(n => n.activeSelf));
         Assert.Equal("Paper", player.handText.text);
         Assert.DoesNotContain(Named("Paper(Clone)"), p => (Vector2)p.transform.position == Vector2.zero);
+        var taken = Named("Paper(Clone)")[0];
+        Spawn("Abel", 5, "Bob").GetComponent<PhotonView>().RPC("TakePaperRPC", RpcTarget.All, taken.GetComponent<PhotonView>().ViewID);
+        Assert.False(taken.activeSelf);
         Run("key A 1");
         Assert.Equal("Use", player.takeTextText.text);
         Run("key E");
@@ -211,10 +216,12 @@ public class RoundTests : Game
         NoErrors();
     }
 
-    [Fact]
-    public void TheGhostMovesByKeys()
+    [Theory]
+    [InlineData(RuntimePlatform.Android)]
+    [InlineData(RuntimePlatform.WindowsPlayer)]
+    public void TheGhostMovesByKeys(RuntimePlatform platform)
     {
-        InRoom("Forest");
+        InRoom("Forest", platform);
         var ghost = PhotonNetwork.Instantiate("Ghost", Vector3.zero, Quaternion.identity).GetComponent<Ghost>();
         Run("key W 1");
         Assert.InRange(ghost.transform.position.y, 3.5f, 4.5f);
@@ -241,10 +248,12 @@ public class RoundTests : Game
         Assert.Equal("Light the campfire", notes.noteDisplay.text);
         Assert.Equal("Fire", notes.campfire.tag);
         Assert.False(notes.retry.activeSelf);
+        var ends = notes.gameObject.AddComponent<EndCount>();
         notes.FireCampfire();
         Wait(0.1f);
         var monster = Find<Enemy>();
         Assert.True(notes.retry.activeSelf);
+        Assert.Equal(1, ends.count);
         Assert.True(monster.GetComponent<Animator>().GetBool("Dead"));
         Assert.False(monster.headLight.activeSelf);
     }
@@ -318,6 +327,13 @@ public class RoundTests : Game
         Assert.Equal(2f, monster.transform.localScale.x);
         monster.SendMessage("KillAnimationEnd");
         Assert.False(monster.GetComponent<Animator>().GetBool("Kill"));
+
+        var remote = Spawn("Monster", 20, "Bob");
+        Wait(0.1f);
+        remote.transform.position = LocalPlayer().transform.position;
+        Wait(0.1f);
+        Assert.True(remote.GetComponent<Animator>().GetBool("Kill"));
+        NoErrors();
     }
 
     [Fact]
@@ -332,11 +348,13 @@ public class RoundTests : Game
         Assert.Equal(1f, face.transform.localScale.x);
     }
 
-    [Fact]
-    public void ThePlayerMonsterMovesTakesTheNoteSpeedAndEndsTheRoundWhenNoPlayerIsLeft()
+    [Theory]
+    [InlineData(RuntimePlatform.Android)]
+    [InlineData(RuntimePlatform.WindowsPlayer)]
+    public void ThePlayerMonsterMovesTakesTheNoteSpeedAndEndsTheRoundWhenNoPlayerIsLeft(RuntimePlatform platform)
     {
         PlayerPrefs.SetInt("Enemy", 1);
-        InRoom("Forest");
+        InRoom("Forest", platform);
         var monster = Find<EnemyPlayer>();
         Assert.Equal(0, PlayerPrefs.GetInt("Enemy"));
         for (int i = 0; i < 2; i++) Find<NoteSystem>().TakeNote();
@@ -376,6 +394,13 @@ public class RoundTests : Game
         Assert.Equal("Untagged", bot.tag);
         Assert.True(bot.GetComponent<Animator>().GetBool("Dead"));
         Assert.False(bot.name.activeSelf);
+
+        var remote = Spawn("Bot", -6, "Bob");
+        Wait(0.1f);
+        Find<Enemy>().transform.position = remote.transform.position;
+        Wait(0.1f);
+        Assert.True(remote.GetComponent<Animator>().GetBool("Dead"));
+        NoErrors();
     }
 
     [Fact]
@@ -461,4 +486,11 @@ public class RoundTests : Game
         account.sendLeaderboard(500);
         Assert.DoesNotContain("Succesfull leaderboard update", Logs);
     }
+}
+
+/// <summary>Counts the GameEndRPC calls that reach the note system's view.</summary>
+public class EndCount : MonoBehaviour
+{
+    public int count;
+    [PunRPC] void GameEndRPC() { count++; }
 }
