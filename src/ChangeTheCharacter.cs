@@ -43,7 +43,7 @@ public class ChangeTheCharacter : MonoBehaviour
 
         if (slide == 0)
         {
-            text.text = "Jack".ToString();
+            text.text = "Jack";
             character.sprite = jack;
 
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterJack") == 0)
@@ -65,7 +65,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 1)
         {
-            text.text = "Abel".ToString();
+            text.text = "Abel";
             character.sprite = abel;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterAbel") == 0)
@@ -85,7 +85,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 2)
         {
-            text.text = "Peťan".ToString();
+            text.text = "Peťan";
             character.sprite = petan;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterPetan") == 0)
@@ -105,7 +105,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 3)
         {
-            text.text = "Mayra".ToString();
+            text.text = "Mayra";
             character.sprite = mayra;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterMayra") == 0)
@@ -125,7 +125,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 4)
         {
-            text.text = "Porty".ToString();
+            text.text = "Porty";
             character.sprite = porty;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterPorty") == 0)
@@ -145,7 +145,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 5)
         {
-            text.text = "Kana".ToString();
+            text.text = "Kana";
             character.sprite = kana;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterKana") == 0)
@@ -165,7 +165,7 @@ public class ChangeTheCharacter : MonoBehaviour
         }
         if (slide == 6)
         {
-            text.text = "Maverick".ToString();
+            text.text = "Maverick";
             character.sprite = maverick;
             
             if (PlayerPrefs.GetInt("PlayerOwnedCharacterMaverick") == 0)

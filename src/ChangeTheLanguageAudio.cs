@@ -71,7 +71,7 @@ public class ChangeTheLanguageAudio : MonoBehaviour
 
         if (slide == 0)
         {
-            text.text = "English".ToString();
+            text.text = "English";
             flag.sprite = en;
 
             dubbing.text = enDubbing;
@@ -92,7 +92,7 @@ public class ChangeTheLanguageAudio : MonoBehaviour
         }
         if (slide == 1)
         {
-            text.text = "Espaňol (LATAM)".ToString();
+            text.text = "Espaňol (LATAM)";
             flag.sprite = latam;
 
             dubbing.text = latamDubbing;
@@ -111,7 +111,7 @@ public class ChangeTheLanguageAudio : MonoBehaviour
         }
         if (slide == 2)
         {
-            text.text = "Čeština".ToString();
+            text.text = "Čeština";
             flag.sprite = cz;
 
             dubbing.text = czDubbing;

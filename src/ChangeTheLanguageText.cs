@@ -37,7 +37,7 @@ public class ChangeTheLanguageText : MonoBehaviour
 
         if (slide == 0)
         {
-            text.text = "English".ToString();
+            text.text = "English";
             flag.sprite = en;
             // The name must match a language defined in Lean Localization exactly, or the language
             // will not be applied.
@@ -48,7 +48,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 1)
         {
-            text.text = "Français".ToString();
+            text.text = "Français";
             flag.sprite = fr;
             LeanLocalization.SetCurrentLanguageAll("French");
 
@@ -57,7 +57,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         } 
         if (slide == 2)
         {
-            text.text = "Espaňol (LATAM)".ToString();
+            text.text = "Espaňol (LATAM)";
             flag.sprite = latam;
             LeanLocalization.SetCurrentLanguageAll("Latin American Spanish");
             
@@ -66,7 +66,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 3)
         {
-            text.text = "Čeština".ToString();
+            text.text = "Čeština";
             flag.sprite = cz;
             LeanLocalization.SetCurrentLanguageAll("Czech");
             
@@ -75,7 +75,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 4)
         {
-            text.text = "Slovenčina".ToString();
+            text.text = "Slovenčina";
             flag.sprite = sk;
             LeanLocalization.SetCurrentLanguageAll("Slovak");
             
@@ -84,7 +84,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 5)
         {
-            text.text = "Polski".ToString();
+            text.text = "Polski";
             flag.sprite = pl;
             LeanLocalization.SetCurrentLanguageAll("Polish");
             
@@ -93,7 +93,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 6)
         {
-            text.text = "Русский".ToString();
+            text.text = "Русский";
             flag.sprite = ru;
             LeanLocalization.SetCurrentLanguageAll("Russian");
             
@@ -104,7 +104,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         // what is saved.
         if (slide == 7)
         {
-            text.text = "Melayu".ToString();
+            text.text = "Melayu";
             flag.sprite = ms;
             LeanLocalization.SetCurrentLanguageAll("Malay");
             
@@ -113,7 +113,7 @@ public class ChangeTheLanguageText : MonoBehaviour
         }
         if (slide == 8)
         {
-            text.text = "Arabic".ToString();
+            text.text = "Arabic";
             flag.sprite = ar;
             LeanLocalization.SetCurrentLanguageAll("Arabic");
             

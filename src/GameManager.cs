@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
         {
             disconnected.SetActive(true);
             menu.SetActive(false);
-            reason.text = LeanLocalization.GetTranslationText("Disconnected from the server for the reason") + PlayerPrefs.GetString("Error").ToString();
+            reason.text = LeanLocalization.GetTranslationText("Disconnected from the server for the reason") + PlayerPrefs.GetString("Error");
             
             PlayerPrefs.DeleteKey("Disconnected");
             PlayerPrefs.DeleteKey("Error");

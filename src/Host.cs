@@ -91,7 +91,7 @@ public class Host : MonoBehaviourPunCallbacks
         // slide fields are the only state the arrow buttons change.
         if (slide0 == 0)
         {
-            enemyText.text = "AI Monster".ToString();
+            enemyText.text = "AI Monster";
             enemyText.text = LeanLocalization.GetTranslationText("AI Monster");
             PlayerPrefs.SetInt("Enemy", 0);
             PlayerPrefs.SetInt("EnemyBotSlide", 0);
@@ -99,7 +99,7 @@ public class Host : MonoBehaviourPunCallbacks
         }
         if (slide0 == 1)
         {
-            enemyText.text = "Play as Monster".ToString();
+            enemyText.text = "Play as Monster";
             enemyText.text = LeanLocalization.GetTranslationText("Play as Monster");
             PlayerPrefs.SetInt("Enemy", 1);
             PlayerPrefs.SetInt("EnemyBotSlide", 1);
@@ -111,7 +111,7 @@ public class Host : MonoBehaviourPunCallbacks
         {
             PlayerPrefs.SetInt("Enemy", 0);
             enemySelector.SetActive(false);
-            mapText.text = "Map: Tutorial".ToString();
+            mapText.text = "Map: Tutorial";
             mapText.text = LeanLocalization.GetTranslationText("Map: Tutorial");
             map = "Tutorial";
             PlayerPrefs.SetInt("MapSlide", 0);
@@ -120,7 +120,7 @@ public class Host : MonoBehaviourPunCallbacks
         if (slide1 == 1)
         {
             enemySelector.SetActive(true);
-            mapText.text = "Map: Forest".ToString();
+            mapText.text = "Map: Forest";
             mapText.text = LeanLocalization.GetTranslationText("Map: Forest");
             map = "Forest";
             PlayerPrefs.SetInt("MapSlide", 1);
@@ -129,7 +129,7 @@ public class Host : MonoBehaviourPunCallbacks
         if (slide1 == 2)
         {
             enemySelector.SetActive(true);
-            mapText.text = "Map: Hospital".ToString();
+            mapText.text = "Map: Hospital";
             mapText.text = LeanLocalization.GetTranslationText("Map: Hospital");
             map = "Hospital";
             PlayerPrefs.SetInt("MapSlide", 2);
@@ -138,7 +138,7 @@ public class Host : MonoBehaviourPunCallbacks
         if (slide1 == 3)
         {
             enemySelector.SetActive(true);
-            mapText.text = "Map: Field".ToString();
+            mapText.text = "Map: Field";
             mapText.text = LeanLocalization.GetTranslationText("Map: Field");
             map = "Field";
             PlayerPrefs.SetInt("MapSlide", 3);
@@ -147,13 +147,13 @@ public class Host : MonoBehaviourPunCallbacks
         // Game mode labels are not passed through localization, unlike the map and monster labels.
         if (gamemodeSlide == 0)
         {
-            gamemodeText.text = "Classic".ToString();
+            gamemodeText.text = "Classic";
             PlayerPrefs.SetInt("gamemodeSlide", 0);
             PlayerPrefs.Save();
         }
         if (gamemodeSlide == 1)
         {
-            gamemodeText.text = "Mini Stories".ToString();
+            gamemodeText.text = "Mini Stories";
             PlayerPrefs.SetInt("gamemodeSlide", 1);
             PlayerPrefs.Save();
         }
