@@ -19,7 +19,7 @@ public class CameraFollow : MonoBehaviour
     {
         if (!PV.IsMine)
         {
-            Destroy(gameObject.transform.gameObject);
+            Destroy(gameObject);
         }
     }
 

@@ -115,9 +115,6 @@ public class Enemy : MonoBehaviour
             // runs and nearestPlayer keeps its last value.
             if (players.Length == 1)
             {
-                // The distance is thrown away; with one player no comparison is needed.
-                Vector2.Distance(transform.position, players[0].transform.position);
-
                 nearestPlayer = players[0];
             }
 

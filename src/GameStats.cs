@@ -20,9 +20,6 @@ public class GameStats : MonoBehaviour
     {
         StartCoroutine(Time());
 
-        // The value it returns is not used.
-        PlayerPrefs.GetInt("soul");
-
         accountManager = FindObjectOfType<AccountManager>();
     }
 

@@ -33,8 +33,6 @@ public class SwitchSide : MonoBehaviour
             enemy = FindObjectOfType<Enemy>();
         }
 
-        int playersCount = players.Length;
-
         // Players are found again every frame so that joins and leaves are picked up.
         players = FindObjectsOfType<PlayerController>();
 
@@ -42,8 +40,6 @@ public class SwitchSide : MonoBehaviour
         // before.
         if(players.Length == 1)
         {
-            float distanceToPlayer = Vector2.Distance(transform.position, players[0].transform.position);
-
             nearestPlayer = players[0];
         }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WindowsOnlyButton : MonoBehaviour
 {
-    public UnityEngine.GameObject gameobject;
+    public GameObject gameobject;
 
     void Start()
     {
