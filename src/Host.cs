@@ -17,12 +17,12 @@ public class Host : MonoBehaviourPunCallbacks
 
     public GameObject enemySelector;
     public Text enemyText;
-    private int slide0;
+    private int enemySlide;
 
     public GameObject mapSelector;
     public Text mapText;
     private string map;
-    private int slide1;
+    private int mapSlide;
 
     public GameObject gamemodeSelector;
     public Text gamemodeText;
@@ -44,8 +44,8 @@ public class Host : MonoBehaviourPunCallbacks
             start.SetActive(false);
             waitForHost.SetActive(true);
         }
-        slide0 = PlayerPrefs.GetInt("EnemyBotSlide");
-        slide1 = PlayerPrefs.GetInt("MapSlide");
+        enemySlide = PlayerPrefs.GetInt("EnemyBotSlide");
+        mapSlide = PlayerPrefs.GetInt("MapSlide");
         gamemodeSlide = PlayerPrefs.GetInt("gamemodeSlide");
         gmSelectorPosition = gamemodeSelector.transform.position;
     }
@@ -89,7 +89,7 @@ public class Host : MonoBehaviourPunCallbacks
         }
         // The display and the saved prefs are rebuilt from the slide indexes every frame, so the
         // slide fields are the only state the arrow buttons change.
-        if (slide0 == 0)
+        if (enemySlide == 0)
         {
             enemyText.text = "AI Monster";
             enemyText.text = LeanLocalization.GetTranslationText("AI Monster");
@@ -97,7 +97,7 @@ public class Host : MonoBehaviourPunCallbacks
             PlayerPrefs.SetInt("EnemyBotSlide", 0);
             PlayerPrefs.Save();
         }
-        if (slide0 == 1)
+        if (enemySlide == 1)
         {
             enemyText.text = "Play as Monster";
             enemyText.text = LeanLocalization.GetTranslationText("Play as Monster");
@@ -106,8 +106,8 @@ public class Host : MonoBehaviourPunCallbacks
             PlayerPrefs.Save();
         }
         // The tutorial map forces the AI monster and hides the monster choice; it runs after the
-        // slide0 block, so it overrides the Enemy value saved there.
-        if (slide1 == 0)
+        // enemySlide block, so it overrides the Enemy value saved there.
+        if (mapSlide == 0)
         {
             PlayerPrefs.SetInt("Enemy", 0);
             enemySelector.SetActive(false);
@@ -117,7 +117,7 @@ public class Host : MonoBehaviourPunCallbacks
             PlayerPrefs.SetInt("MapSlide", 0);
             PlayerPrefs.Save();
         }
-        if (slide1 == 1)
+        if (mapSlide == 1)
         {
             enemySelector.SetActive(true);
             mapText.text = "Map: Forest";
@@ -126,7 +126,7 @@ public class Host : MonoBehaviourPunCallbacks
             PlayerPrefs.SetInt("MapSlide", 1);
             PlayerPrefs.Save();
         }
-        if (slide1 == 2)
+        if (mapSlide == 2)
         {
             enemySelector.SetActive(true);
             mapText.text = "Map: Hospital";
@@ -135,7 +135,7 @@ public class Host : MonoBehaviourPunCallbacks
             PlayerPrefs.SetInt("MapSlide", 2);
             PlayerPrefs.Save();
         }
-        if (slide1 == 3)
+        if (mapSlide == 3)
         {
             enemySelector.SetActive(true);
             mapText.text = "Map: Field";
@@ -164,13 +164,13 @@ public class Host : MonoBehaviourPunCallbacks
     /// </summary>
     public void Left0()
     {
-        if(slide0 == 0 && players.Length >= 2)
+        if(enemySlide == 0 && players.Length >= 2)
         {
-            slide0 = slide0 + 1;
+            enemySlide = enemySlide + 1;
         }
         else if(players.Length >= 2)
         {
-            slide0 = slide0 - 1;
+            enemySlide = enemySlide - 1;
         }
     }
     /// <summary>
@@ -178,17 +178,17 @@ public class Host : MonoBehaviourPunCallbacks
     /// </summary>
     public void Right0()
     {
-        if (slide0 == 1 && players.Length >= 2)
+        if (enemySlide == 1 && players.Length >= 2)
         {
-            slide0 = slide0 - 1;
+            enemySlide = enemySlide - 1;
         }
         else if (players.Length >= 2)
         {
-            slide0 = slide0 + 1;
+            enemySlide = enemySlide + 1;
         }
         else
         {
-            slide0 = 0;
+            enemySlide = 0;
         }
     }
     /// <summary>
@@ -196,24 +196,24 @@ public class Host : MonoBehaviourPunCallbacks
     /// </summary>
     public void Left1()
     {
-        if (slide1 == 0)
+        if (mapSlide == 0)
         {
-            slide1 = 3;
+            mapSlide = 3;
         }
         else
         {
-            slide1--;
+            mapSlide--;
         }
     }
     public void Right1()
     {
-        if (slide1 == 3)
+        if (mapSlide == 3)
         {
-            slide1 = 0;
+            mapSlide = 0;
         }
         else
         {
-            slide1++;
+            mapSlide++;
         }
     }
     /// <summary>
