@@ -54,8 +54,9 @@ public class MainMenu : MonoBehaviourPunCallbacks
     }
     void login()
     {
-        // A random ID made once on this device is the PlayFab custom ID and the name only the display
-        // name, so typing another player's name does not log into their account, and a rename keeps it.
+        // A random ID made once on this device is the PlayFab custom ID and the name only the
+        // display name, so typing another player's name does not log into their account, and a
+        // rename keeps it.
         if (!PlayerPrefs.HasKey("CustomId"))
         {
             PlayerPrefs.SetString("CustomId", System.Guid.NewGuid().ToString());
